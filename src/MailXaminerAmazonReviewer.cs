@@ -311,7 +311,7 @@ namespace MailXaminerAmazonReviewerClient
                         objReviewer.ContactNo = Convert.ToString(dr["CONTACT_NO"]);
                         objReviewer.UserID = Convert.ToUInt64(dr["USER_ID"]);
                         objReviewer.EmailID = Convert.ToString(dr["EMAIL_ID"]);
-                        objReviewer.Address = Convert.ToString(dr["EMAIL_ID"]);
+                        objReviewer.Address = Convert.ToString(dr["ADDRESS"]);
                         if (_eReviewerFound != null)
                         {
                             _eReviewerFound(objReviewer);
@@ -705,6 +705,8 @@ namespace MailXaminerAmazonReviewerClient
         private void CommitMails(ReviewData data, ref string errors, ref UInt64[] ids, object[] mails)
         {
             errors = objDataManager.ExecuteInsertAndGetIdsInTranaction(InsertsOperationsCache.ToArray(), out ids);
+            // The detail inserts are done, so they leave the cache before the second transaction.
+            InsertsOperationsCache.Clear();
             
             if (errors == null && ids != null)
             {
