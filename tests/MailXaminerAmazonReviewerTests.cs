@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using CDT.SysMessagingItems;
-using MailXaminerAmazonReviewerClient;
 using MailXaminerAmazonReviewerClient.AmazonReviewerService;
 using PrinoVexReviewUtil;
 using Xunit;
@@ -18,11 +17,17 @@ namespace MailXaminerAmazonReviewerClient.Tests
     /// </summary>
     public class MailXaminerAmazonReviewerTests
     {
-        static readonly ServiceHost Server = ReviewService.ReviewService.Start(
-            new ReviewServiceClient().Endpoint.Address.Uri.ToString(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "store.xml"));
+        static readonly ServiceHost Server;
 
         readonly MailXaminerAmazonReviewer Reviewer = new MailXaminerAmazonReviewer();
         readonly List<object> Raised = new List<object>();
+
+        /// <summary>An explicit static constructor, so the server is started before the first test runs.</summary>
+        static MailXaminerAmazonReviewerTests()
+        {
+            Server = ReviewService.ReviewService.Start(new ReviewServiceClient().Endpoint.Address.Uri.ToString(),
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "store.xml"));
+        }
 
         public MailXaminerAmazonReviewerTests()
         {
