@@ -622,6 +622,7 @@ namespace MailXaminerAmazonReviewerClient
             }
 
             int index = 0;
+            bool chunksStored = true;
             List<Object> mailsList = new List<Object>();
             string readerMD5;
             MailID mailId;
@@ -663,6 +664,11 @@ namespace MailXaminerAmazonReviewerClient
                             object[] objMails = mailsList.ToArray();
                             
                             CommitMails(data, ref Errors, ref objIds, objMails);
+                            if (Errors != null)
+                            {
+                                m_objLogFile.LogError(CLASS_NAME, CURRENT_METHOD, Errors);
+                                chunksStored = false;
+                            }
                             
                             mailsList.Clear();
                             // Both lists are cleared together after each chunk, to keep the
@@ -688,12 +694,18 @@ namespace MailXaminerAmazonReviewerClient
                 object[] objMails = mailsList.ToArray();
 
                 CommitMails(data, ref Errors, ref objIds, objMails);
+                if (Errors != null)
+                {
+                    m_objLogFile.LogError(CLASS_NAME, CURRENT_METHOD, Errors);
+                    chunksStored = false;
+                }
         
                 mailsList.Clear();
                 InsertsOperationsCache.Clear();
             }
 
-            retVal = objDataManager.UpdateSubjectReviewTabStatus(SubjectId, ReviewStatusNames.REVIEW_NOT_STARTED);
+            // A chunk that the service rejected makes the whole send report failure.
+            retVal = objDataManager.UpdateSubjectReviewTabStatus(SubjectId, ReviewStatusNames.REVIEW_NOT_STARTED) && chunksStored;
             return retVal;
         }
 

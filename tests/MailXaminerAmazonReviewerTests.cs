@@ -130,6 +130,15 @@ namespace MailXaminerAmazonReviewerClient.Tests
         }
 
         [Fact]
+        public void SendForReviewInTransactionReportsAChunkThatTheServerRejects()
+        {
+            // The server stores a mail once per subject, so the chunk with the repeated mail fails.
+            Reviewer.InsertInTransaction = true;
+            Assert.True(Login());
+            Assert.False(Send("rejected chunk", "Subject", "rejected chunk-1", "rejected chunk-2", "rejected chunk-1"));
+        }
+
+        [Fact]
         public void GetAllSubjectsForGivenCaseRaisesEverySubjectOfTheCase()
         {
             SendAndFind("two subjects");
