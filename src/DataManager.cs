@@ -236,10 +236,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        /// <summary>
-        /// Unlike the other search methods, any service error message from this search is dropped
-        /// and never logged.
-        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetMails(UInt64 SubjectID)
         {
@@ -251,6 +247,10 @@ namespace MailXaminerAmazonReviewerClient
                 string errorMessage = null;
                 dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
                     selQuery.FilterCondition, null, 0, 0);
+                if (!string.IsNullOrEmpty(errorMessage))
+                {
+                    m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
+                }
             }
             catch (Exception ex)
             {
@@ -843,9 +843,8 @@ namespace MailXaminerAmazonReviewerClient
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
                 }
-                // True is returned even when the service reports an error message. Only an
-                // exception makes this method return false.
-                retVal = true;
+                else
+                    retVal = true;
             }
             catch (Exception ex)
             {
@@ -902,8 +901,8 @@ namespace MailXaminerAmazonReviewerClient
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
                 }
-                // As with AddSubjectDetailDataVo, a logged service error still returns true.
-                retVal = true;
+                else
+                    retVal = true;
             }
             catch (Exception ex)
             {
