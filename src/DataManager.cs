@@ -4,7 +4,6 @@ using PrinoVexReviewUtil;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Runtime.CompilerServices;
 
 namespace MailXaminerAmazonReviewerClient
 {
@@ -20,13 +19,11 @@ namespace MailXaminerAmazonReviewerClient
         Credentials LoginDetails;
         internal UserVO userDetails;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal UserVO GetLoggedInUserDetails()
         {
             return userDetails;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool Login(Credentials cred)
         {
             bool isNoError = false;
@@ -82,7 +79,6 @@ namespace MailXaminerAmazonReviewerClient
             return isNoError;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataSet ExecuteSelectTransaction(SelectOperationParam[] pars)
         {
             DataSet result = null;
@@ -104,7 +100,6 @@ namespace MailXaminerAmazonReviewerClient
             return result;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal string ExecuteInsertAndGetIdsInTranaction(InsertOperationParam[] pars, out UInt64[] Ids)
         {
             Ids = null;
@@ -115,7 +110,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal; 
 
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal string ExecuteInsertTranaction(InsertOperationParam[] pars, out string Errors)
         {
 
@@ -126,7 +120,6 @@ namespace MailXaminerAmazonReviewerClient
             return Errors;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool AddReviewerComment(UInt64 SubjectID, UInt64 ReviewerID, string Comment)
         {
             bool retVal = false;
@@ -170,7 +163,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetSubjects(string CaseName)
         {
             DataTable dt = null;
@@ -211,7 +203,6 @@ namespace MailXaminerAmazonReviewerClient
             return dt;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal SelectOperationParam PrepareGetMailQuery(UInt64 SubjectID)
         {
             string ClientTag = "PrepareGetMailQuery";
@@ -236,7 +227,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetMails(UInt64 SubjectID)
         {
             DataTable dt = null;
@@ -259,7 +249,6 @@ namespace MailXaminerAmazonReviewerClient
             return dt;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetReviewers()
         {
             DataTable dt = null;
@@ -300,7 +289,6 @@ namespace MailXaminerAmazonReviewerClient
             return dt;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal SelectOperationParam PrepareGetReviewerDetailsForGivenReviewerIDsQuery(List<UInt64> ReviewerIDs)
         {
             string ClientTag = "PrepareGetReviewerDetailsForGivenReviewerIDsQuery";
@@ -339,7 +327,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetReviewerDetailsForGivenReviewerIDs(List<ulong> ReviewerIDs)
         {
             DataTable dt = null;
@@ -370,7 +357,6 @@ namespace MailXaminerAmazonReviewerClient
             return dt;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal SelectOperationParam PrepareGetReviewCommentsQuery(UInt64 SubjectID)
         {
             string ClientTag = "PrepareGetMailQuery";
@@ -396,7 +382,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetReviewComments(UInt64 SubjectID)
         {
             DataTable dt = null;
@@ -423,7 +408,6 @@ namespace MailXaminerAmazonReviewerClient
         /// This overload narrows the comments to a single reviewer on the subject. The two filters
         /// have no conjunction set.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetReviewComments(UInt64 SubjectID, UInt64 ReviewerID)
         {
             DataTable dt = null;
@@ -456,7 +440,6 @@ namespace MailXaminerAmazonReviewerClient
 
             return dt;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal SelectOperationParam PrepareGetAllReviewersStatusForSubjectIDQuery(UInt64 SubjectID)
         {
             string ClientTag = "PrepareGetAllReviewersStatusForSubjectID";
@@ -484,7 +467,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetAllReviewersStatusForSubjectID(UInt64 SubjectID)
         {
             DataTable dt = null;
@@ -507,7 +489,6 @@ namespace MailXaminerAmazonReviewerClient
             }
             return dt;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetReviewersForSubjectID(UInt64 SubjectID)
         {
             Filter[] fl = null;
@@ -534,7 +515,6 @@ namespace MailXaminerAmazonReviewerClient
             }
             return dt;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DataTable GetMailImportanceStatusDetails(UInt64 SubjectID, string UniqueID)
         {
             Filter[] fl = null;
@@ -574,7 +554,6 @@ namespace MailXaminerAmazonReviewerClient
         /// lookup is scoped to the signed-in user's customer, so the same case name can exist under
         /// other customers.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal UInt64 TryGetCaseId(string CaseName)
         {
             UInt64 retVal = 0;
@@ -614,7 +593,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal UInt64 CreateCase(CaseVO Case)
         {
             UInt64 retVal = 0;
@@ -666,7 +644,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal UInt64 CreateSubject(SubjectVO subject)
         {
             UInt64 retVal = 0;
@@ -717,7 +694,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal InsertOperationParam PrepareAddSubjectDetailsVoQuery(SubjectDetailVO subjectDtl)
         {
             InsertOperationParam retVal = new InsertOperationParam();
@@ -780,7 +756,6 @@ namespace MailXaminerAmazonReviewerClient
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal UInt64 AddSubjectDetailsVo(SubjectDetailVO subjectDtl)
         {
             UInt64 retVal = 0;
@@ -802,7 +777,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal InsertOperationParam PrepareAddSubjectDetailDataVoQuery(SubjectDetailsDataVO subjectDtlData)
         {
             InsertOperationParam p = new InsertOperationParam();
@@ -830,7 +804,6 @@ namespace MailXaminerAmazonReviewerClient
             return p;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool AddSubjectDetailDataVo(SubjectDetailsDataVO subjectDtlData)
         {
             bool retVal = false;
@@ -853,7 +826,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal InsertOperationParam PrepareAddSubjectDetailReviewVoQuery(SubjectDetailsReviewVO subjectDetailReview)
         {
             FieldValues[] fValues = new FieldValues[4];
@@ -888,7 +860,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool AddSubjectDetailReviewVo(SubjectDetailsReviewVO subjectDetailReview)
         {
             bool retVal = false;
@@ -912,7 +883,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal InsertOperationParam PrepareAddSubjectReviewVOQuery(SubjectReviewVO subjectReview)
         {
             FieldValues[] fValues = new FieldValues[4];
@@ -948,7 +918,6 @@ namespace MailXaminerAmazonReviewerClient
             return p;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal UInt64 AddSubjectReviewVO(SubjectReviewVO subjectReview)
         {
             UInt64 retVal = 0;
@@ -969,7 +938,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
          
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal InsertOperationParam PrepareAddSubjectReviewCommentsVOQuery(SubjectReviewCommentVO subjectReview)
         {
             FieldValues[] fValues = new FieldValues[5];
@@ -1011,7 +979,6 @@ namespace MailXaminerAmazonReviewerClient
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal UInt64 AddSubjectReviewCommentsVO(SubjectReviewCommentVO subjectReview)
         {
             UInt64 retVal = 0;
@@ -1033,7 +1000,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool UpdateSubjectReviewTabStatus(UInt64 SubjectId, ReviewStatusNames status)
         {
             bool isNoError = false;
@@ -1067,7 +1033,6 @@ namespace MailXaminerAmazonReviewerClient
             return isNoError;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool AddTechnicianComment(UInt64 SubjectID, UInt64 ReviewerID, string Comment)
         {
             bool retVal = false;
@@ -1108,7 +1073,6 @@ namespace MailXaminerAmazonReviewerClient
             return retVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DataManager()
         {
             m_objLogFile = new ExceptionLogger("DataManager");
