@@ -15,7 +15,7 @@ namespace MailXaminerAmazonReviewerClient
     {
         public ExceptionLogger m_objLogFile;
         string CLASS_NAME;
-        ReviewServiceClient f_client;
+        ReviewServiceClient objClient;
         Credentials LoginDetails;
         internal UserVO userDetails;
 
@@ -51,7 +51,7 @@ namespace MailXaminerAmazonReviewerClient
                 // The search runs with the credentials being tested, so it works before any
                 // session exists. A row comes back only when the user name, password and
                 // Technician role all match.
-                DataTable dataTable = f_client.Search(out errorMessage, cred.Username, cred.Password, "V_USERS", fieldsList, filter, null, 0 ,0);
+                DataTable dataTable = objClient.Search(out errorMessage, cred.Username, cred.Password, "V_USERS", fieldsList, filter, null, 0 ,0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -87,7 +87,7 @@ namespace MailXaminerAmazonReviewerClient
                 string errorMessage = null;
                 // Returns null when the call throws. The service error message is logged but not
                 // passed back, so a non-null DataSet can still come with an error.
-                result = f_client.SelectQueryTransaction(out errorMessage, LoginDetails.Username, LoginDetails.Password,pars);
+                result = objClient.SelectQueryTransaction(out errorMessage, LoginDetails.Username, LoginDetails.Password,pars);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, "ExecuteSelectTransaction", "ErrorMessage:'" + errorMessage + "'");
@@ -106,7 +106,7 @@ namespace MailXaminerAmazonReviewerClient
             string retVal = null;
             // This method has no try/catch, so service exceptions reach the caller. The returned
             // string is the service error, or null when there is none.
-            f_client.AddAndGetIDsInTransaction(out Ids,out retVal, LoginDetails.Username, LoginDetails.Password, pars);
+            objClient.AddAndGetIDsInTransaction(out Ids,out retVal, LoginDetails.Username, LoginDetails.Password, pars);
             return retVal; 
 
         }
@@ -116,7 +116,7 @@ namespace MailXaminerAmazonReviewerClient
             Errors = null;
             // The return value is the same string as the Errors out parameter. Exceptions are not
             // caught here.
-            f_client.AddInTransaction(out Errors, LoginDetails.Username, LoginDetails.Password, pars);
+            objClient.AddInTransaction(out Errors, LoginDetails.Username, LoginDetails.Password, pars);
             return Errors;
         }
 
@@ -147,7 +147,7 @@ namespace MailXaminerAmazonReviewerClient
                 fValues[4].FieldName = "COMMENT";
                 fValues[4].Value = Comment;
              
-                string errorMessage = f_client.Add(LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW_COMMENTS", fValues);
+                string errorMessage = objClient.Add(LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW_COMMENTS", fValues);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, "AddReviewerComment", "ErrorMessage:'" + errorMessage + "'");
@@ -188,7 +188,7 @@ namespace MailXaminerAmazonReviewerClient
                 fl[1].Value = userDetails.UserID;
 
                 string errorMessage = null;
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT", fieldsList, fl, null, 0, 0);
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT", fieldsList, fl, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -235,7 +235,7 @@ namespace MailXaminerAmazonReviewerClient
             {
                 SelectOperationParam selQuery = PrepareGetMailQuery(SubjectID);
                 string errorMessage = null;
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
                     selQuery.FilterCondition, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
@@ -276,7 +276,7 @@ namespace MailXaminerAmazonReviewerClient
                 fl[2].Value = Convert.ToSByte(1);
 
                 string errorMessage = null;
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "V_USERS", fieldsList, fl, null, 0, 0);
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "V_USERS", fieldsList, fl, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -338,7 +338,7 @@ namespace MailXaminerAmazonReviewerClient
                 {
                     SelectOperationParam selQuery = PrepareGetReviewerDetailsForGivenReviewerIDsQuery(ReviewerIDs);
                     string errorMessage = null;
-                    dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
+                    dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
                         selQuery.FilterCondition, null, 0, 0);
                     if (!string.IsNullOrEmpty(errorMessage))
                     {
@@ -390,7 +390,7 @@ namespace MailXaminerAmazonReviewerClient
             {
                 SelectOperationParam selQuery = PrepareGetReviewCommentsQuery(SubjectID);
                 string errorMessage = null;
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
                     selQuery.FilterCondition, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
@@ -426,7 +426,7 @@ namespace MailXaminerAmazonReviewerClient
                 fl[1].Value = ReviewerID;
 
                 string errorMessage = null;
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW_COMMENTS", fieldsList, fl, null, 0, 0);
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW_COMMENTS", fieldsList, fl, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -475,7 +475,7 @@ namespace MailXaminerAmazonReviewerClient
             {
                 string errorMessage = null;
                 SelectOperationParam selQuery = PrepareGetAllReviewersStatusForSubjectIDQuery(SubjectID);
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, selQuery.TargetObject, selQuery.FieldsList,
                     selQuery.FilterCondition, null, 0,0);
                
                 if (!string.IsNullOrEmpty(errorMessage))
@@ -502,7 +502,7 @@ namespace MailXaminerAmazonReviewerClient
                 fl[0].Operator = AmazonReviewerService.Operator.EQUALTO;
                 fl[0].Value = SubjectID;
                 string errorMessage = null;
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "V_SUBJECT_REVIEW", fieldsList, fl, null, 0, 0);
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "V_SUBJECT_REVIEW", fieldsList, fl, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, "GetReviewersForSubjectID", "ErrorMessage:'" + errorMessage + "'");
@@ -535,7 +535,7 @@ namespace MailXaminerAmazonReviewerClient
                 fl[1].Operator = AmazonReviewerService.Operator.EQUALTO;
                 fl[1].Value = UniqueID;
                 string errorMessage = null;
-                dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "V_SUBJECT_DETAILS_REVIEW", fieldsList, fl, null, 0, 0);
+                dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "V_SUBJECT_DETAILS_REVIEW", fieldsList, fl, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, "GetMailImportanceStatusDetails", "ErrorMessage:'" + errorMessage + "'");
@@ -573,7 +573,7 @@ namespace MailXaminerAmazonReviewerClient
                 fl[1].Value = userDetails.CustID;
 
                 string errorMessage = null;
-                DataTable dt = f_client.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "TBL_CASE", fieldsList,fl, null, 0, 0);
+                DataTable dt = objClient.Search(out errorMessage, LoginDetails.Username, LoginDetails.Password, "TBL_CASE", fieldsList,fl, null, 0, 0);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -630,7 +630,7 @@ namespace MailXaminerAmazonReviewerClient
                
                 // On a service error or an exception, the returned ID is whatever AddAndGetID put
                 // in retVal, which is 0 only if the call never assigned it.
-                string errorMessage = f_client.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, "TBL_CASE", fValues);
+                string errorMessage = objClient.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, "TBL_CASE", fValues);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -680,7 +680,7 @@ namespace MailXaminerAmazonReviewerClient
                     }
                 }
 
-                string errorMessage = f_client.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT", fValues);
+                string errorMessage = objClient.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT", fValues);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -763,7 +763,7 @@ namespace MailXaminerAmazonReviewerClient
             try
             {
                 InsertOperationParam p = PrepareAddSubjectDetailsVoQuery(subjectDtl);
-                string errorMessage = f_client.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
+                string errorMessage = objClient.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -811,7 +811,7 @@ namespace MailXaminerAmazonReviewerClient
             try
             {
                 var p = PrepareAddSubjectDetailDataVoQuery(subjectDtlData);
-                string errorMessage = f_client.Add(LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
+                string errorMessage = objClient.Add(LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -867,7 +867,7 @@ namespace MailXaminerAmazonReviewerClient
             try
             {
                 var p = PrepareAddSubjectDetailReviewVoQuery(subjectDetailReview);
-                string errorMessage = f_client.Add(LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
+                string errorMessage = objClient.Add(LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -925,7 +925,7 @@ namespace MailXaminerAmazonReviewerClient
             try
             {
                 var p = PrepareAddSubjectReviewVOQuery(subjectReview);
-                string errorMessage = f_client.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
+                string errorMessage = objClient.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, p.TargetObject, p.FieldValueList);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -986,7 +986,7 @@ namespace MailXaminerAmazonReviewerClient
             try
             {
                 var qr = PrepareAddSubjectReviewCommentsVOQuery(subjectReview);
-                string errorMessage = f_client.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, qr.TargetObject, qr.FieldValueList);
+                string errorMessage = objClient.AddAndGetID(out retVal, LoginDetails.Username, LoginDetails.Password, qr.TargetObject, qr.FieldValueList);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -1019,7 +1019,7 @@ namespace MailXaminerAmazonReviewerClient
                 filter[0].Operator = AmazonReviewerService.Operator.EQUALTO;
                 filter[0].Value = SubjectId;
 
-                string errorMessage = f_client.Update(LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW", fValues, filter);
+                string errorMessage = objClient.Update(LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW", fValues, filter);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, ClientTag, "ErrorMessage:'" + errorMessage + "'");
@@ -1057,7 +1057,7 @@ namespace MailXaminerAmazonReviewerClient
                 fValues[4].FieldName = "COMMENT";
                 fValues[4].Value = Comment;
 
-                string errorMessage = f_client.Add(LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW_COMMENTS", fValues);
+                string errorMessage = objClient.Add(LoginDetails.Username, LoginDetails.Password, "TBL_SUBJECT_REVIEW_COMMENTS", fValues);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
                     m_objLogFile.LogError(CLASS_NAME, "AddTechnicianComment", "ErrorMessage:'" + errorMessage + "'");
@@ -1079,7 +1079,7 @@ namespace MailXaminerAmazonReviewerClient
             CLASS_NAME = "DataManager";
             // The service client is built from the default endpoint configuration. No session
             // exists until Login succeeds.
-            f_client = new ReviewServiceClient();
+            objClient = new ReviewServiceClient();
             LoginDetails = null;
             userDetails = null;
         }
