@@ -330,7 +330,6 @@ namespace MailXaminerAmazonReviewerClient
         internal DataTable GetReviewerDetailsForGivenReviewerIDs(List<ulong> ReviewerIDs)
         {
             DataTable dt = null;
-            AmazonReviewerService.Filter[] fl = null;
             try
             {
                 // The empty-list check here stops an unfiltered V_USERS search from being sent.
@@ -454,7 +453,6 @@ namespace MailXaminerAmazonReviewerClient
                 fl[0].FieldName = "SUBJECT_ID";
                 fl[0].Operator = AmazonReviewerService.Operator.EQUALTO;
                 fl[0].Value = SubjectID;
-                string errorMessage = null;
 
                 retVal.FieldsList = fieldsList;
                 retVal.FilterCondition = fl;
@@ -470,7 +468,6 @@ namespace MailXaminerAmazonReviewerClient
         internal DataTable GetAllReviewersStatusForSubjectID(UInt64 SubjectID)
         {
             DataTable dt = null;
-            AmazonReviewerService.Filter[] fl = null;
             try
             {
                 string errorMessage = null;

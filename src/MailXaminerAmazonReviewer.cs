@@ -1,7 +1,6 @@
 using System;
 using Logger;
 using System.Data;
-using System.Security.Cryptography;
 using System.Collections.Generic;
 
 using PrinoVexReviewUtil;
@@ -826,7 +825,7 @@ namespace MailXaminerAmazonReviewerClient
                         objSubRevVO.Comment = Comments;
                         // false marks the comment as posted by the technician, not by the
                         // reviewer.
-                        objSubRevVO.CommentedByReviewer = Convert.ToBoolean(false);
+                        objSubRevVO.CommentedByReviewer = false;
                         objSubRevVO.PostedOn = DateTime.Now;
                         objSubRevVO.SubjectID = SubjectID;
                         if (InsertInTransaction)
@@ -860,9 +859,6 @@ namespace MailXaminerAmazonReviewerClient
             bool retVal = false;
 
             string CURRENT_METHOD = "CreateEnteriesForSubjectReviews";
-            // queriesToCache is never filled. Queued inserts go to the shared
-            // InsertsOperationsCache.
-            List<InsertOperationParam> queriesToCache = new List<InsertOperationParam>();
             try
             {
                 string[] ReviewerIDsList = ReviewerIDs.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
