@@ -125,9 +125,9 @@ namespace MailXaminerAmazonReviewerClient
             bool retVal = false;
             try
             {
-                // The size 2+1+2 is five fields: SUBJECT_ID, REVIEWER_ID, COMMENT_BY_REV,
-                // POSTED_ON and COMMENT.
-                FieldValues[] fValues = new FieldValues[2+1+2];
+                // The five fields are SUBJECT_ID, REVIEWER_ID, COMMENT_BY_REV, POSTED_ON and
+                // COMMENT.
+                FieldValues[] fValues = new FieldValues[5];
                 fValues[0] = new FieldValues();
                 fValues[0].FieldName = "SUBJECT_ID";
                 fValues[0].Value = SubjectID;
@@ -1035,7 +1035,7 @@ namespace MailXaminerAmazonReviewerClient
             bool retVal = false;
             try
             {
-                FieldValues[] fValues = new FieldValues[2 + 1 + 2];
+                FieldValues[] fValues = new FieldValues[5];
                 fValues[0] = new FieldValues();
                 fValues[0].FieldName = "SUBJECT_ID";
                 fValues[0].Value = SubjectID;
